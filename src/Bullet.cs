@@ -27,8 +27,8 @@ public class Bullet : MonoBehaviour
         // sets to the side opposite where it fired.
         if (other.tag == "Player1" || other.tag == impactWall)
         {
-            // Always deals 20, never the damage field; objects without TakeDamage are ignored.
-            other.SendMessage("TakeDamage", 20, SendMessageOptions.DontRequireReceiver);
+            // Deals the damage field; objects without TakeDamage are ignored.
+            other.SendMessage("TakeDamage", damage, SendMessageOptions.DontRequireReceiver);
             GetComponent<Animator>().SetTrigger("Explode");
             impact = true;
             // Halts movement and waits two seconds so the explosion animation can play before

@@ -161,18 +161,16 @@ public class PlayerControls2 : MonoBehaviour
         {
             Destroy(collision.gameObject);
             pointsRemaining--;
-            // Example: after 5 points taken, 3 of them by the alien, it shows 2/(48-30-3)=2/15.
-            astroScoreText.SetText("{0}/{1}", astroPointsCollected, pointsRemaining - 30 - alienPointsCollected);
             if (isAlien)
             {
                 audioSource_astro_point.PlayOneShot(audioSource_astro_point.clip, volume_astro_point);
                 alienPointsCollected += 1;
                 alienScoreText.SetText("{0}/30", alienPointsCollected);
-                // The 30th point ends the round; note the ScoreManager message here is AstroWon.
+                // The 30th point ends the round.
                 if (alienPointsCollected > 29)
                 {
                     alienScore++;
-                    scoreManager.SendMessage("AstroWon");
+                    scoreManager.SendMessage("AlienWon");
                     IsEnabled = false;
 
                 }
@@ -186,10 +184,12 @@ public class PlayerControls2 : MonoBehaviour
                 if (30 - alienPointsCollected > pointsRemaining)
                 {
                     astroScore++;
-                    scoreManager.SendMessage("AlienWon");
+                    scoreManager.SendMessage("AstroWon");
                     IsEnabled = false; //stop player 2 controls
                 }
             }
+            // Example: after 5 points taken, 3 of them by the alien, it shows 2/(48-30-3)=2/15.
+            astroScoreText.SetText("{0}/{1}", astroPointsCollected, pointsRemaining - 30 - alienPointsCollected);
 
 
         }

@@ -29,7 +29,7 @@ public class Score_Manager : MonoBehaviour
     {
         alienScore++;
         UIsetup(); //local scoreboard
-        alienWon.SetActive(false);
+        alienWon.SetActive(true);
 
     }
 
@@ -37,7 +37,7 @@ public class Score_Manager : MonoBehaviour
     {
         astroScore++;
         UIsetup();
-        astroWon.SetActive(false);
+        astroWon.SetActive(true);
     }
 
     /// <summary>
