@@ -371,14 +371,19 @@ namespace UnityEngine
         static void Touch()
         {
             List<Collider2D> colliders = Active<Collider2D>();
+            var bodies = new HashSet<Collider2D>(colliders.Where(c => c.GetComponent<Rigidbody2D>() != null));
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    bool body = a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null;
-                    if (body && a.Contains(b.transform.position, b.size) && now.Add((a, b)) && !touching.Contains((a, b)))
+                    if (!(bodies.Contains(a) || bodies.Contains(b)) || !a.Contains(b.transform.position, b.size))
+                    {
+                        continue;
+                    }
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b)))
                     {
                         bool trigger = a.isTrigger || b.isTrigger;
                         a.gameObject.Tell(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? b : new Collision2D { gameObject = b.gameObject });
