@@ -24,8 +24,8 @@ public class Bullet : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // Stops on the player tagged "Player1" or on the wall named by impactWall, which the gun
-        // sets to the side opposite where it fired.
-        if (other.tag == "Player1" || other.tag == impactWall)
+        // sets to the side opposite where it fired; a bullet that has already hit deals no more.
+        if (!impact && (other.tag == "Player1" || other.tag == impactWall))
         {
             // Deals the damage field; objects without TakeDamage are ignored.
             other.SendMessage("TakeDamage", damage, SendMessageOptions.DontRequireReceiver);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Slides along the arena edge toward the alien and fires across the arena at it.
+/// Shadows the alien inside the arena and fires across the arena from there.
 /// </summary>
 public class Gun : MonoBehaviour
 {
@@ -30,7 +30,7 @@ public class Gun : MonoBehaviour
         Vector2 screen = new Vector2(screenPosition.x / Screen.width, screenPosition.y / Screen.height);
         screen = screen - new Vector2(0.5f, 0.5f);
         // The quadrant decides which edges to clamp to; position is clamped to up/down/left/right
-        // so the gun stays on the border.
+        // so the gun stays inside the border.
         if (screen.x > 0 && screen.y > 0)
         {
             newPosition = new Vector3(Mathf.Min(right, Alien.position.x), Mathf.Min(up, Alien.position.y), 0.0f);
