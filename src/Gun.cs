@@ -23,8 +23,8 @@ public class Gun : MonoBehaviour
     void Update()
     {
         //main gun wall movement
-        Vector3 newPosition = new Vector3(0.0f,0.0f,0.0f);
-        Vector2 screenPosition = Camera.main.WorldToScreenPoint(Alien.transform.position);
+        Vector3 newPosition = Vector3.zero;
+        Vector2 screenPosition = Camera.main.WorldToScreenPoint(Alien.position);
         // Normalises to 0..1 and then shifts, so the alien's screen quadrant is given by the signs
         // of x and y.
         Vector2 screen = new Vector2(screenPosition.x / Screen.width, screenPosition.y / Screen.height);
@@ -53,22 +53,22 @@ public class Gun : MonoBehaviour
         //bullet creation and side of shooting
         if (Alien.position.x < 0 && Alien.position.y < up && Alien.position.y > down)
         {
-            direction = new Vector2(1, 0);
+            direction = Vector2.right;
             firedFrom = 1;
         }
         else if (Alien.position.x > 0 && Alien.position.y < up && Alien.position.y > down)
         {
-            direction = new Vector2(-1, 0);
+            direction = Vector2.left;
             firedFrom = 2;
         }
         else if (Alien.position.y < 0 && Alien.position.x < right && Alien.position.x > left)
         {
-            direction = new Vector2(0, 1);
+            direction = Vector2.up;
             firedFrom = 3;
         }
         else if (Alien.position.y > 0 && Alien.position.x < right && Alien.position.x > left)
         {
-            direction = new Vector2(0, -1);
+            direction = Vector2.down;
             firedFrom = 4;
         }
         else
@@ -91,26 +91,26 @@ public class Gun : MonoBehaviour
     }
     void Shoot()
     {
-        GameObject effect = Instantiate(bulletPrefab);
-        effect.transform.position = transform.position;
-        effect.GetComponent<Bullet>().direction = direction;
+        GameObject bullet = Instantiate(bulletPrefab);
+        bullet.transform.position = transform.position;
+        bullet.GetComponent<Bullet>().direction = direction;
         // firedFrom 1/2 and 3/4 are paired with the opposite collider name, so the bullet stops at
         // the far wall.
         if (firedFrom == 2)
         {
-            effect.GetComponent<Bullet>().impactWall = "BulletCollider1";
+            bullet.GetComponent<Bullet>().impactWall = "BulletCollider1";
         }
         if (firedFrom == 1)
         {
-            effect.GetComponent<Bullet>().impactWall = "BulletCollider2";
+            bullet.GetComponent<Bullet>().impactWall = "BulletCollider2";
         }
         if (firedFrom == 4)
         {
-            effect.GetComponent<Bullet>().impactWall = "BulletCollider3";
+            bullet.GetComponent<Bullet>().impactWall = "BulletCollider3";
         }
         if (firedFrom == 3)
         {
-            effect.GetComponent<Bullet>().impactWall = "BulletCollider4";
+            bullet.GetComponent<Bullet>().impactWall = "BulletCollider4";
         }
     }
 }
