@@ -122,8 +122,7 @@ public class PlayerControls2 : MonoBehaviour
         // Input is added onto the current velocity and then scaled by dampenening, so 0 stops the
         // player, 1 lets speed build without limit, and values between give smooth acceleration.
         rb2d.velocity += velocity;
-        Vector2 dv = rb2d.velocity * dampenening;
-        rb2d.velocity = dv;
+        rb2d.velocity *= dampenening;
     }
 
     void OnCollisionEnter2D(Collision2D collision)
