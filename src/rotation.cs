@@ -14,11 +14,9 @@ public class rotation : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             Vector2 MousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Vector2 dir = Vector2.zero;
-            float distance = 0;
             // A zero-length ray just tests the point under the cursor; only this object's collider
             // rotates it.
-            RaycastHit2D hitInfo = Physics2D.Raycast(MousePos, dir, distance);
+            RaycastHit2D hitInfo = Physics2D.Raycast(MousePos, Vector2.zero, 0);
             if (hitInfo.collider != null && hitInfo.collider.gameObject == gameObject)
             {
                 hitInfo.collider.transform.Rotate(new Vector3(0, 0, 90));
