@@ -16,7 +16,7 @@ public class Win_Screen : MonoBehaviour
     {
         if (sender == 1)
         {
-            mainText.text = string.Format("Test");
+            mainText.text = "Test";
         }
     }
 }
